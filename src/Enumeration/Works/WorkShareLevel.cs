@@ -1,0 +1,8 @@
+namespace Pelrovio.PS.Auto.Core.Enumeration.Works;
+
+public enum WorkShareLevel
+{
+    None,
+    Public,
+    Private
+}
