@@ -49,7 +49,7 @@ public class Store
     public static T Copy<T>(object source) => JsonSerializer.Deserialize<T>(JsonSerializer.Serialize(source))!;
 
     public User? Authenticate(string header) =>
-        Guid.TryParse(header, out var id) ? Data.Users.Find(user => user.Id == id) : null;
+        Guid.TryParse(header.StartsWith("Bearer ") ? header["Bearer ".Length..] : header, out var id) ? Data.Users.Find(user => user.Id == id) : null;
 
     public Person? PersonOf(Guid? id) => Data.People.Find(person => person.Id == id);
 

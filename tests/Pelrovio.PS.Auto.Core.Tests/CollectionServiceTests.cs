@@ -30,7 +30,7 @@ public class CollectionServiceTests(CoreServerFixture server)
     {
         var id = (await server.NewCollection()).Id;
 
-        var item = await _service.GetItem(id, Token);
+        var item = await _service.GetItem(id, $"Bearer {Token}");
 
         Assert.Equal(HttpStatusCode.OK, item.HttpStatusCode);
         Assert.Equal(id, item.Data!.Id);

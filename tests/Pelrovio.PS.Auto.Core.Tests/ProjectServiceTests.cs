@@ -46,7 +46,7 @@ public class ProjectServiceTests(CoreServerFixture server)
         var workId = await NewWorkId();
         var project = await server.NewProject(workId);
 
-        var item = await _service.GetItem(project.Id, Token);
+        var item = await _service.GetItem(project.Id, $"Bearer {Token}");
 
         Assert.Equal(HttpStatusCode.OK, item.HttpStatusCode);
         Assert.Equal(workId, Assert.Single(item.Data!.Works).Id);

@@ -58,7 +58,7 @@ public class WorkServiceTests(CoreServerFixture server)
         var work = await server.NewWork(collection.Id);
         var project = await server.NewProject(work.Id);
 
-        var item = await _service.GetItem(work.Id, Token);
+        var item = await _service.GetItem(work.Id, $"Bearer {Token}");
 
         Assert.Equal(HttpStatusCode.OK, item.HttpStatusCode);
         Assert.Equal(collection.Code, item.Data!.Collection.Code);

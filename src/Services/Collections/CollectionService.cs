@@ -51,10 +51,11 @@ namespace Pelrovio.PS.Auto.Core.Services.Collections
                 // call on this instance is sent again.
                 if (!string.IsNullOrEmpty(token))
                 {
-                    // The single-argument constructor uses the whole token as the scheme, with no
-                    // parameter. A string the constructor rejects throws before any request is
-                    // sent, and the catch returns that with InternalServerError.
-                    this._httpClient.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue(token);
+                    // Parsed as "scheme parameter", so a prefix such as "Bearer " is kept apart from
+                    // the token and a bare token becomes the scheme. A string that does not parse
+                    // throws before any request is sent, and the catch returns that with
+                    // InternalServerError.
+                    this._httpClient.DefaultRequestHeaders.Authorization = System.Net.Http.Headers.AuthenticationHeaderValue.Parse(token);
                 }
                 var response = await _httpClient.GetAsync(url);
                 statusCode = response.StatusCode;
@@ -103,7 +104,7 @@ namespace Pelrovio.PS.Auto.Core.Services.Collections
                 var url = $"Core/Collection/Delete/{id}";
                 if (!string.IsNullOrEmpty(token))
                 {
-                    this._httpClient.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue(token);
+                    this._httpClient.DefaultRequestHeaders.Authorization = System.Net.Http.Headers.AuthenticationHeaderValue.Parse(token);
                 }
                 var response = await _httpClient.DeleteAsync(url);
                 statusCode = response.StatusCode;
@@ -145,7 +146,7 @@ namespace Pelrovio.PS.Auto.Core.Services.Collections
                 var url = "Core/Collection/GetList";
                 if (!string.IsNullOrEmpty(token))
                 {
-                    this._httpClient.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue(token);
+                    this._httpClient.DefaultRequestHeaders.Authorization = System.Net.Http.Headers.AuthenticationHeaderValue.Parse(token);
                 }
                 // With Newtonsoft default settings, property names are written as declared and
                 // null members are included, so unset search criteria are sent as JSON null.
@@ -189,7 +190,7 @@ namespace Pelrovio.PS.Auto.Core.Services.Collections
                 var url = "Core/Collection/Insert";
                 if (!string.IsNullOrEmpty(token))
                 {
-                    this._httpClient.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue(token);
+                    this._httpClient.DefaultRequestHeaders.Authorization = System.Net.Http.Headers.AuthenticationHeaderValue.Parse(token);
                 }
                 var jsonData = JsonConvert.SerializeObject(insertCollectionDto);
                 var content = new StringContent(jsonData, Encoding.UTF8, "application/json");
@@ -230,7 +231,7 @@ namespace Pelrovio.PS.Auto.Core.Services.Collections
                 var url = "Core/Collection/Update";
                 if (!string.IsNullOrEmpty(token))
                 {
-                    this._httpClient.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue(token);
+                    this._httpClient.DefaultRequestHeaders.Authorization = System.Net.Http.Headers.AuthenticationHeaderValue.Parse(token);
                 }
                 var jsonData = JsonConvert.SerializeObject(updateCollectionDto);
                 var content = new StringContent(jsonData, Encoding.UTF8, "application/json");
@@ -271,7 +272,7 @@ namespace Pelrovio.PS.Auto.Core.Services.Collections
                 var url = "Core/Collection/GetWorkFlow";
                 if (!string.IsNullOrEmpty(token))
                 {
-                    this._httpClient.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue(token);
+                    this._httpClient.DefaultRequestHeaders.Authorization = System.Net.Http.Headers.AuthenticationHeaderValue.Parse(token);
                 }
                 var jsonData = JsonConvert.SerializeObject(workFlowRequestDto);
                 var content = new StringContent(jsonData, Encoding.UTF8, "application/json");
@@ -312,7 +313,7 @@ namespace Pelrovio.PS.Auto.Core.Services.Collections
                 var url = $"Core/Collection/PhotographerHasCollection/{photographerId}";
                 if (!string.IsNullOrEmpty(token))
                 {
-                    this._httpClient.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue(token);
+                    this._httpClient.DefaultRequestHeaders.Authorization = System.Net.Http.Headers.AuthenticationHeaderValue.Parse(token);
                 }
                 var response = await _httpClient.GetAsync(url);
                 statusCode = response.StatusCode;
@@ -349,7 +350,7 @@ namespace Pelrovio.PS.Auto.Core.Services.Collections
                 var url = $"Core/Collection/OwnerHasCollection/{ownerId}";
                 if (!string.IsNullOrEmpty(token))
                 {
-                    this._httpClient.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue(token);
+                    this._httpClient.DefaultRequestHeaders.Authorization = System.Net.Http.Headers.AuthenticationHeaderValue.Parse(token);
                 }
                 var response = await _httpClient.GetAsync(url);
                 statusCode = response.StatusCode;

@@ -41,9 +41,9 @@ public class ProjectService
             // An empty token keeps the header from an earlier call rather than removing it.
             if (!string.IsNullOrEmpty(token))
             {
-                // The token becomes the header's scheme with no parameter, so it must already hold
-                // any prefix the server expects.
-                _httpClient.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue(token);
+                // Parsed as "scheme parameter", so the token must already hold any prefix the
+                // server expects, such as "Bearer ".
+                _httpClient.DefaultRequestHeaders.Authorization = System.Net.Http.Headers.AuthenticationHeaderValue.Parse(token);
             }
             var jsonData = JsonConvert.SerializeObject(insertProjectDto);
             var content = new StringContent(jsonData, Encoding.UTF8, "application/json");
@@ -92,7 +92,7 @@ public class ProjectService
 
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue(token);
+                _httpClient.DefaultRequestHeaders.Authorization = System.Net.Http.Headers.AuthenticationHeaderValue.Parse(token);
             }
             var jsonData = JsonConvert.SerializeObject(paginationRequestDto);
             var content = new StringContent(jsonData, Encoding.UTF8, "application/json");
@@ -133,7 +133,7 @@ public class ProjectService
 
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue(token);
+                _httpClient.DefaultRequestHeaders.Authorization = System.Net.Http.Headers.AuthenticationHeaderValue.Parse(token);
             }
 
 
@@ -173,7 +173,7 @@ public class ProjectService
 
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue(token);
+                _httpClient.DefaultRequestHeaders.Authorization = System.Net.Http.Headers.AuthenticationHeaderValue.Parse(token);
             }
             var jsonData = JsonConvert.SerializeObject(updateProjectDto);
             var content = new StringContent(jsonData, Encoding.UTF8, "application/json");
@@ -214,7 +214,7 @@ public class ProjectService
 
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue(token);
+                _httpClient.DefaultRequestHeaders.Authorization = System.Net.Http.Headers.AuthenticationHeaderValue.Parse(token);
             }
 
 
@@ -255,7 +255,7 @@ public class ProjectService
 
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue(token);
+                _httpClient.DefaultRequestHeaders.Authorization = System.Net.Http.Headers.AuthenticationHeaderValue.Parse(token);
             }
             var jsonData = JsonConvert.SerializeObject(projectReferralDto);
             var content = new StringContent(jsonData, Encoding.UTF8, "application/json");
@@ -297,7 +297,7 @@ public class ProjectService
 
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue(token);
+                _httpClient.DefaultRequestHeaders.Authorization = System.Net.Http.Headers.AuthenticationHeaderValue.Parse(token);
             }
             var jsonData = JsonConvert.SerializeObject(changeStatusDto);
             var content = new StringContent(jsonData, Encoding.UTF8, "application/json");
@@ -339,7 +339,7 @@ public class ProjectService
 
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue(token);
+                _httpClient.DefaultRequestHeaders.Authorization = System.Net.Http.Headers.AuthenticationHeaderValue.Parse(token);
             }
             var jsonData = JsonConvert.SerializeObject(projectFlowRequestDto);
             var content = new StringContent(jsonData, Encoding.UTF8, "application/json");

@@ -41,9 +41,9 @@ public class WorkService
             // does not clear it.
             if (!string.IsNullOrEmpty(token))
             {
-                // The token is used as the whole scheme with no parameter, so any prefix such as
-                // "Bearer " must already be inside it.
-                _httpClient.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue(token);
+                // Parsed as "scheme parameter", so any prefix such as "Bearer " must already be
+                // inside the token.
+                _httpClient.DefaultRequestHeaders.Authorization = System.Net.Http.Headers.AuthenticationHeaderValue.Parse(token);
             }
             var jsonData = JsonConvert.SerializeObject(insertWorkDto);
             var content = new StringContent(jsonData, Encoding.UTF8, "application/json");
@@ -91,7 +91,7 @@ public class WorkService
 
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue(token);
+                _httpClient.DefaultRequestHeaders.Authorization = System.Net.Http.Headers.AuthenticationHeaderValue.Parse(token);
             }
             var jsonData = JsonConvert.SerializeObject(paginationRequestDto);
             var content = new StringContent(jsonData, Encoding.UTF8, "application/json");
@@ -132,7 +132,7 @@ public class WorkService
 
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue(token);
+                _httpClient.DefaultRequestHeaders.Authorization = System.Net.Http.Headers.AuthenticationHeaderValue.Parse(token);
             }
 
 
@@ -172,7 +172,7 @@ public class WorkService
 
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue(token);
+                _httpClient.DefaultRequestHeaders.Authorization = System.Net.Http.Headers.AuthenticationHeaderValue.Parse(token);
             }
             var jsonData = JsonConvert.SerializeObject(updateWorkDto);
             var content = new StringContent(jsonData, Encoding.UTF8, "application/json");
@@ -213,7 +213,7 @@ public class WorkService
 
             if (!string.IsNullOrEmpty(token))
             {
-                _httpClient.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue(token);
+                _httpClient.DefaultRequestHeaders.Authorization = System.Net.Http.Headers.AuthenticationHeaderValue.Parse(token);
             }
 
 
