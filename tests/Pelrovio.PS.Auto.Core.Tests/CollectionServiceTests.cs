@@ -8,7 +8,7 @@ using static Pelrovio.PS.Auto.Core.Tests.CoreServerFixture;
 
 namespace Pelrovio.PS.Auto.Core.Tests;
 
-// Jobs 1-8, through CollectionService against the stand-in server.
+// Each public call of CollectionService, run against the stand-in server.
 [Collection("server")]
 public class CollectionServiceTests(CoreServerFixture server)
 {

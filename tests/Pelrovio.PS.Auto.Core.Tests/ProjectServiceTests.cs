@@ -8,7 +8,7 @@ using static Pelrovio.PS.Auto.Core.Tests.CoreServerFixture;
 
 namespace Pelrovio.PS.Auto.Core.Tests;
 
-// Jobs 14-21, through ProjectService against the stand-in server.
+// Each public call of ProjectService, run against the stand-in server.
 [Collection("server")]
 public class ProjectServiceTests(CoreServerFixture server)
 {

@@ -4,7 +4,7 @@ using Pelrovio.PS.Auto.Core.Translators;
 
 namespace Pelrovio.PS.Auto.Core.Tests;
 
-// Job 23: a listed value gives its Persian label, an unlisted one an empty string.
+// The translators: a listed value gives its Persian label, an unlisted one an empty string.
 public class TranslatorTests
 {
     [Fact]

@@ -7,7 +7,7 @@ using Pelrovio.PS.Auto.FileManager.Dtos.Contents;
 
 namespace Pelrovio.PS.Auto.Core.Tests;
 
-// Job 22: each input DTO's Validate() gathers every failure under BadRequest and keeps OK for good input.
+// Each input DTO's Validate() gathers every failure under BadRequest and keeps OK for good input.
 public class ValidateTests
 {
     private static void AssertBad(ResponseDto result, int messages)

@@ -8,7 +8,7 @@ using static Pelrovio.PS.Auto.Core.Tests.CoreServerFixture;
 
 namespace Pelrovio.PS.Auto.Core.Tests;
 
-// Jobs 9-13, through WorkService against the stand-in server.
+// Each public call of WorkService, run against the stand-in server.
 [Collection("server")]
 public class WorkServiceTests(CoreServerFixture server)
 {
